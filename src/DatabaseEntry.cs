@@ -1,0 +1,4 @@
+public class DatabaseEntry
+{
+    public int id;
+}

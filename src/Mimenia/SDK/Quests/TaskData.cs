@@ -1,0 +1,8 @@
+namespace Mimenia.SDK.Quests
+{
+    public class TaskData : DatabaseEntry
+    {
+        public QuestType Category;
+        public RewardList RewardList = new RewardList();
+    }
+}

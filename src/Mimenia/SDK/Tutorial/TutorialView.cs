@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Mimenia.SDK.Tutorial
+{
+    public class TutorialView : MonoBehaviour
+    {
+        public Transform Transform => transform;
+    }
+}

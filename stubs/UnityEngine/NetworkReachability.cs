@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's NetworkReachability.
+namespace UnityEngine
+{
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaLocalAreaNetwork
+    }
+}
