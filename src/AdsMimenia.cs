@@ -52,21 +52,21 @@ public abstract class AdsMimenia : MonoBehaviour
     public delegate void onAdsShowComplete(bool isOk);
     protected virtual void Awake()
     {
-        // Unsubscribed after the first call, so the test group is set up only once per run.
+        // Unsubscribed after the current player's load, so the test group is set up only once per run.
         Mimenia.SDK.Player.OnAfterLoaded+= OnAfterLoad;
     }
     
     
     private void OnAfterLoad(Mimenia.SDK.Player _p, bool _first)
     {
-        Mimenia.SDK.Player.OnAfterLoaded -= OnAfterLoad;
-
         // Only the current player's load decides or restores the test group.
         if (!_p.IsCurrent())
         {
             return;
         }
         
+        Mimenia.SDK.Player.OnAfterLoaded -= OnAfterLoad;
+
         if (_first)
         {
             // About half of new players get a pool of 5 refilled by 5; the rest keep the inspector

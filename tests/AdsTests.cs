@@ -58,7 +58,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void AnotherPlayersLoadChangesNothing()
+    public void OnlyTheCurrentPlayersLoadPicksTheGroup()
     {
         Host.Reset();
         var ads = Host.NewAds("7", "7", "7");
@@ -69,7 +69,9 @@ public class AdsTests
         Inspector.Set(gameObject.AddComponent<PlayerValue>(), "whaleDefiner", new Expression("1"));
         gameObject.SetActive(true);
 
-        Assert.False(PlayerPrefs.HasKey("ads_test1"));
-        Assert.Equal(7, ads.PoolSize);
+        // The first player's load comes first but is not the current one's: it leaves the group to the second.
+        var saved = JsonObject.FromJson(PlayerPrefs.GetString("ads_test1", "{}"));
+        Assert.Equal(JSONHelper.Get(saved, "id", string.Empty) == "ads_test1_5+5" ? 5 : 7, ads.PoolSize);
+        Assert.True(saved.ContainsKey("id"));
     }
 }
