@@ -20,20 +20,20 @@ public class TaskDatabase : Database
     /// </summary>
     public List<DatabaseEntry> GetByCategory(params QuestType[] cat)
     {
-        return entries.FindAll(e => Extensions.Contains<QuestType>((IList<QuestType>)cat, ((TaskData)e).Category));
+        return entries.FindAll(e => cat.Contains(((TaskData)e).Category));
     }
     public List<TaskData> GetProducers(ItemData _item)
     {
-        List<TaskData> _r = new List<TaskData>();
+        var result = new List<TaskData>();
         // Each entry is cast to TaskData by the foreach, so every entry in this database must be a
         // TaskData or an InvalidCastException is thrown.
-        foreach (TaskData items in this.entries)
+        foreach (TaskData task in entries)
         {
             // Matches on the items the reward list returns; an order is added once even if the
             // item appears in its rewards more than once.
-            if (items.RewardList.GetItems().Contains(_item)) _r.Add(items);
+            if (task.RewardList.GetItems().Contains(_item)) result.Add(task);
         }
-        return _r;
+        return result;
     }
     public static TaskDatabase instance { get { return DataManager.tasks; } }
 
