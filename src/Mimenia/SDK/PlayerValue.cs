@@ -143,11 +143,9 @@ namespace Mimenia.SDK
             }
             foreach (PurchaseData product in PurchaseList)
             {
-                // Local copy so the async call captures a fixed purchase.
-                PurchaseData product1 = product;
-                if (product1.status == PurchaseStatus.Pending && !string.IsNullOrEmpty(product1.receipt))
+                if (product.status == PurchaseStatus.Pending && !string.IsNullOrEmpty(product.receipt))
                 {
-                    Validate(product1);
+                    Validate(product);
                 }
             }
         }
@@ -167,10 +165,10 @@ namespace Mimenia.SDK
             {
                 // Paying players get five times the formula value, e.g. a formula result of 2
                 // gives 10.
-                var K = isPaying ? 5d : 1d;
+                var factor = isPaying ? 5d : 1d;
 
-                return whaleDefiner.Evaluate(new Expression.Arg("L", (float) Player.Current.level),
-                    new Expression.Arg("S", (float) gemsSpent)) * K;
+                return whaleDefiner.Evaluate(new Expression.Arg("L", Player.Current.level),
+                    new Expression.Arg("S", gemsSpent)) * factor;
             }
         }
         public class PurchaseData
@@ -186,7 +184,7 @@ namespace Mimenia.SDK
             {
                 receipt = JSONHelper.Get(data, "r", string.Empty);
                 transactionId = JSONHelper.Get(data, "id", string.Empty);
-                packageId = JSONHelper.Get(data, "pack", string.Empty); ;
+                packageId = JSONHelper.Get(data, "pack", string.Empty);
                 // Older records without a currency default to USD, with a price of 0 and a pending
                 // status.
                 isoCurrencyCode = JSONHelper.Get(data, "iso", "USD");
