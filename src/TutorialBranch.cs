@@ -94,7 +94,7 @@ public abstract class TutorialBranch<T> : TutorialAction, ITutorialStageControll
         {
             return null;
         }
-        return (TutorialStage) Stages[Stages.Count - 1];
+        return Stages[Stages.Count - 1];
     }
     
     public void RemoveStage(TutorialStage _stage)
