@@ -100,14 +100,13 @@ public abstract class AdsMimenia : MonoBehaviour
             return;
         }
 
-        var s = PlayerPrefs.GetString("ads_test1");
-        var j = JsonObject.FromJson(s);
+        var data = JsonObject.FromJson(PlayerPrefs.GetString("ads_test1"));
         
         // Missing keys fall back to a cooldown of 14400, a pool of 3 and a refill of 1.
-        cooldownTimeExp.Formula = JSONHelper.Get<string>(j, "cd", "14400");
-        poolSizeExp.Formula = JSONHelper.Get<string>(j, "pool", "3");
-        poolRefillExp.Formula = JSONHelper.Get<string>(j, "ref", "1");
-        groupID = JSONHelper.Get<string>(j, "id", string.Empty);
+        cooldownTimeExp.Formula = JSONHelper.Get(data, "cd", "14400");
+        poolSizeExp.Formula = JSONHelper.Get(data, "pool", "3");
+        poolRefillExp.Formula = JSONHelper.Get(data, "ref", "1");
+        groupID = JSONHelper.Get(data, "id", string.Empty);
     }
 
     private void Save()
@@ -124,8 +123,7 @@ public abstract class AdsMimenia : MonoBehaviour
         data.Add("ref", poolRefillExp.Formula);
         data.Add("id", groupID);
             
-        var s = data.ToString();
-        PlayerPrefs.SetString("ads_test1", s);
+        PlayerPrefs.SetString("ads_test1", data.ToString());
         PlayerPrefs.Save();
     }
 }
