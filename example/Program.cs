@@ -1,5 +1,5 @@
 // Does the engine's part and no more: makes what a scene would hold, fills the fields as the inspector
-// would, activates it, then goes once through each job, with the player's input where a click or a
+// would, activates it, then goes once through each feature, with the player's input where a click or a
 // purchase would come.
 using System;
 using System.Threading;
